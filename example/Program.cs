@@ -12,9 +12,9 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static readonly List<GameObject> objects = new List<GameObject>();
-    public static readonly List<Text> texts = new List<Text>();
-    public static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+    static readonly List<GameObject> objects = new List<GameObject>();
+    static readonly List<Text> texts = new List<Text>();
+    static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
     public static MainMenu menu;
     public static LevelSelection levels;
     public static playerController player;

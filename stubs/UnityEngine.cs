@@ -30,6 +30,7 @@ namespace UnityEngine
         {
             for (int n = Math.Max(1, (int)(seconds / frame)); n > 0 && !quit; n--)
             {
+                // A load asked for between frames, by the host's button presses, comes first.
                 SceneManager.Flush();
                 time += frame * Time.timeScale;
                 var live = SceneManager.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
