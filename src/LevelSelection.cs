@@ -438,16 +438,18 @@ public class LevelSelection : MonoBehaviour
     }
     public void mode(int k)
     {
-        // Only sets a flag; Start() clears both, so setting one after the other would show the
-        // timed group first, as Update() checks it first.
+        // Sets one flag and clears the other, so a later pick replaces an earlier one without
+        // reopening the screen.
         if (k == 1)
         {
             PlayerPrefs.SetInt("TimeMode", 1);
+            PlayerPrefs.SetInt("CareerMode", 0);
 
         }
         else if (k == 2)
         {
             PlayerPrefs.SetInt("CareerMode", 1);
+            PlayerPrefs.SetInt("TimeMode", 0);
 
         }
     }

@@ -127,6 +127,9 @@ public class GameTests
         Assert.False(Scenes.levels.Levels[5].activeSelf);
         Assert.Equal((true, false, true), (Lock(1), Lock(2), Lock(3)));
         Assert.Equal(("500", "500"), (Scenes.levels.highScore.text, Scenes.levels.totalMoney.text));
+        Scenes.levels.mode(2);
+        Engine.Run(0);
+        Assert.True(Scenes.levels.Levels[5].activeSelf);
         Load("VehicleSelection");
         Scenes.levels.mode(2);
         Engine.Run(0);
